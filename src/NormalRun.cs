@@ -340,9 +340,6 @@ public class NormalRun:BaseWindow
         MRTKButtonListener.RemoveListener(_gasInteractable,_gasPressableButtonHoloLens2,OnGasEnter,OnGasExit,OnGasPressed,OnGasRelease);
     
         ListenerFrameComponent.Instance.normalRunSceneComponent.OnEnd();
-        // The string overload stops only coroutines started by name; the blinks here were started
-        // from IEnumerator values.
-        StopCoroutine("SetLiquidHighLightTask");
-        StopCoroutine("SetGasHighLightTask");
+        StopAllCoroutines();
     }
 }

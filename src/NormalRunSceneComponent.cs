@@ -82,10 +82,8 @@ public class NormalRunSceneComponent : SceneComponent
         });
         await AddTask("EnterLiquid13", 7, 1,null,null, ()=>
         {
-            DisplayEntity(true, "tx12");
+            DisplayEntity(true, "tx13");
         });
-        // EnterLiquid14 is not deleted in OnEnd, so leaving the screen during the last second can
-        // still start gas blinking.
         await AddTask("EnterLiquid14", 1, 1,null,null, ()=>
         {
             ListenerFrameComponent.Instance.normalRun.SetGasHighLightState(true);
@@ -135,6 +133,7 @@ public class NormalRunSceneComponent : SceneComponent
         DeleteTask("EnterLiquid11");
         DeleteTask("EnterLiquid12");
         DeleteTask("EnterLiquid13");
+        DeleteTask("EnterLiquid14");
         DisplayEntity(true,"TypeOfModelB");
         // Hides model A, its effects and every tx entity, the ones with _1 included, so the next
         // OnInit starts with no effects shown.
