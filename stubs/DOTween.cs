@@ -1,0 +1,2 @@
+// Stand-in for DOTween: NormalRun imports it and calls nothing in it.
+namespace DG.Tweening { }
