@@ -115,7 +115,7 @@ public class NormalRunSceneComponent : SceneComponent
     }
 
     /// <summary>
-    /// Cancels the pending liquid steps before hiding their effects, so a step cannot show an
+    /// Cancels the pending liquid and gas steps before hiding their effects, so a step cannot show an
     /// effect again after the reset.
     /// </summary>
     [AddListenerEvent]
@@ -134,6 +134,8 @@ public class NormalRunSceneComponent : SceneComponent
         DeleteTask("EnterLiquid12");
         DeleteTask("EnterLiquid13");
         DeleteTask("EnterLiquid14");
+        DeleteTask("EnterGas2");
+        DeleteTask("EnterGas3");
         DisplayEntity(true,"TypeOfModelB");
         // Hides model A, its effects and every tx entity, the ones with _1 included, so the next
         // OnInit starts with no effects shown.
