@@ -2,8 +2,6 @@ using System.Threading.Tasks;
 using DltFramework;
 using UnityEngine;
 using UnityEngine.Events;
-using ThreadTask = System.Threading.Tasks.Task;
-using UniTask = Cysharp.Threading.Tasks.UniTask;
 
 /// <summary>
 /// Drives the 3D effects for the normal-run screen: the liquid sequence, the gas sequence and the
