@@ -9,12 +9,12 @@ using Xunit;
 /// One class, so that the tests never run in parallel over the engine's shared scene. Each starts the
 /// app as the program does and drives it with the headset's gestures and frames of game time.
 /// </summary>
-public class JobTests
+public class NormalRunTests
 {
     static readonly string[] LiquidChain = { "focus Liquid", "release Liquid", "unfocus Liquid", "wait 62" };
     readonly StringWriter output = new StringWriter();
 
-    public JobTests() => Console.SetOut(output);
+    public NormalRunTests() => Console.SetOut(output);
 
     /// <summary>
     /// Starts the app in the test method itself, not the constructor: there the engine's
